@@ -259,7 +259,11 @@ namespace UnityEngine
 			GameObject root = Tree(source, null, map);
 			root.name = source.name + "(Clone)";
 			foreach (KeyValuePair<object, object> pair in map)
-				if (pair.Key is Component) CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
+				if (pair.Key is Component)
+				{
+					CopyFields(pair.Key, pair.Value, pair.Key.GetType(), map);
+					Defaults(pair.Value);
+				}
 			Engine.AwakeAll(root);
 			return (Object)map[original];
 		}
@@ -293,6 +297,26 @@ namespace UnityEngine
 			if (f.IsNotSerialized || f.IsStatic) return false;
 			if (f.DeclaringType.Assembly == typeof(Object).Assembly) return true;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
+		}
+
+		// as Unity's serializer does, a script's serialized string, array or serializable class is never left null
+		internal static void Defaults(object obj)
+		{
+			if (obj.GetType().Assembly == typeof(Object).Assembly) return;
+			for (Type t = obj.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!Serialized(f) || f.IsInitOnly || f.GetValue(obj) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(obj, string.Empty);
+					else if (ft.IsArray) f.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft))
+					{
+						object value = Activator.CreateInstance(ft, true);
+						Defaults(value);
+						f.SetValue(obj, value);
+					}
+				}
 		}
 
 		static void CopyFields(object from, object to, Type type, Dictionary<object, object> map)

@@ -122,6 +122,7 @@ namespace UnityEngine
 		{
 			T c = new T();
 			Attach(c);
+			Cloner.Defaults(c);
 			if (c is MonoBehaviour && activeInHierarchy) Engine.Awake((MonoBehaviour)(Component)c);
 			return c;
 		}

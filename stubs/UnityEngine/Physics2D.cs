@@ -87,11 +87,14 @@ namespace UnityEngine
 		public float distance = 0.3f;
 	}
 
+	// as in the Unity the game was written for, gameObject and transform are those of the other
+	// side's rigidbody where it has one, else of its collider
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
+		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
+		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
+		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public struct RaycastHit2D
