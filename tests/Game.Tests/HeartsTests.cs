@@ -5,58 +5,30 @@ using Xunit;
 
 public class HeartsTests
 {
-	static GameObject Player()
-	{
-		Host.Reset(null);
-		GameObject master = new GameObject("GameMaster") { tag = "GameMaster" };
-		master.AddComponent<tz_CameraShake>();
-		new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-		GameObject player = new GameObject("Hero") { tag = "Player" };
-		new GameObject("ButtTrail").transform.parent = player.transform;
-		player.AddComponent<SpriteRenderer>();
-		player.AddComponent<LineRenderer>();
-		player.AddComponent<Rigidbody2D>();
-		player.AddComponent<tz_playerController2D>().beadColors = new[] { Color.white };
-		return player;
-	}
-
-	static tz_HeartsController Display(GameObject focus, bool playerHearts)
-	{
-		GameObject display = new GameObject("Hearts");
-		for (int i = 0; i < 4; i++) new GameObject("Heart" + i).AddComponent<Image>().transform.parent = display.transform;
-		tz_HeartsController hearts = display.AddComponent<tz_HeartsController>();
-		hearts.playerHearts = playerHearts;
-		hearts.focusObject = focus;
-		return hearts;
-	}
-
 	[Fact]
 	public void Player_at_no_hearts_is_not_alive_and_the_game_is_over()
 	{
-		GameObject player = Player();
-		tz_HeartsController hearts = Display(player, true);
-		Host.Step(1 / 60f);
-		hearts.changeHeartCount(-2);
-		tz_playerController2D controller = player.GetComponent<tz_playerController2D>();
-		Assert.True(controller.alive);
-		Assert.False(hearts.transform.GetChild(3).GetComponent<Image>().enabled);
+		tz_playerController2D player = Level.Empty();
+		tz_HeartsController hearts = GameObject.Find("PlayerHearts").GetComponent<tz_HeartsController>();
+		hearts.changeHeartCount(-4);
+		Assert.True(player.alive);
+		Assert.False(hearts.transform.GetChild(2).GetComponent<Image>().enabled);
+		Assert.True(hearts.transform.GetChild(1).GetComponent<Image>().enabled);
 		hearts.changeHeartCount(-1);
-		Assert.False(controller.alive);
-		Assert.True(controller.gameOver);
+		Assert.False(player.alive);
+		Assert.True(player.gameOver);
+		Assert.True(Level.Logged("sound game_over"));
 	}
 
 	[Fact]
 	public void Bead_at_no_hearts_dies()
 	{
-		Player();
-		GameObject bead = new GameObject("Bead");
-		bead.AddComponent<SpriteRenderer>();
-		bead.AddComponent<Rigidbody2D>();
-		bead.AddComponent<SpringJoint2D>();
-		bead.AddComponent<tz_followeBeadAI>().beadSprites = new[] { new Sprite { name = "hero" } };
-		tz_HeartsController hearts = Display(bead, false);
+		Level.Empty();
+		tz_followeBeadAI bead = Level.Spawn(Level.Prefab("type 5").GetComponent<tz_popperAI>().beadPrefab, -0.3f, 0).GetComponent<tz_followeBeadAI>();
 		Host.Step(1 / 60f);
-		hearts.changeHeartCount(-3);
-		Assert.True(bead.GetComponent<tz_followeBeadAI>().die);
+		bead.myHeartsContainer.GetComponent<tz_HeartsController>().changeHeartCount(-3);
+		Host.Wait(0.1f);
+		Assert.True(bead.die);
+		Assert.False(bead.alive);
 	}
 }

@@ -1,0 +1,46 @@
+using System.IO;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+
+// Loads a scene as the example builds it, with PlayerPrefs in a file of the tests' own.
+static class Level
+{
+	public static readonly string Prefs = Path.Combine(Path.GetTempPath(), "JustBead.tests.prefs");
+
+	public static void Load(string scene)
+	{
+		File.Delete(Prefs);
+		Host.Reset(Prefs);
+		Random.InitState(7);
+		Scenes.Register();
+		Host.Load(scene);
+	}
+
+	// Level1 with the Universe switched off, so that only what a test places is there
+	public static tz_playerController2D Empty()
+	{
+		Load("Level1");
+		GameObject.Find("CamHolder").GetComponent<Universe>().enabled = false;
+		Host.Step(1 / 60f);
+		return Player;
+	}
+
+	public static tz_playerController2D Player { get { return GameObject.FindWithTag("Player").GetComponent<tz_playerController2D>(); } }
+
+	public static GameObject Prefab(string type) { return GameObject.Find("CamHolder").GetComponent<Universe>().GetObjectType(type).transform.gameObject; }
+
+	public static GameObject Spawn(GameObject prefab, float dx, float dy)
+	{
+		return (GameObject)Object.Instantiate(prefab, Player.transform.position + new Vector3(dx, dy, 0), Quaternion.identity);
+	}
+
+	public static void Tap(string name)
+	{
+		Host.Press(name);
+		Host.Step(1 / 60f);
+		Host.Step(1 / 60f);
+	}
+
+	public static bool Logged(string entry) { return Host.Log.Any(l => l.StartsWith(entry)); }
+}

@@ -1,0 +1,28 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class PlayerTests
+{
+	static float Rise { get { return Level.Player.GetComponent<Rigidbody2D>().velocity.y; } }
+
+	[Fact]
+	public void Jumps_from_the_ground_once_more_in_the_air_and_turns_to_face_left()
+	{
+		tz_playerController2D player = Level.Empty();
+		Host.Wait(0.5f);
+		Level.Tap("Jump");
+		Assert.True(Rise > 3.5f);
+		Host.Wait(0.3f);
+		Level.Tap("Jump");
+		Assert.True(Rise > 3.5f);
+		Host.Wait(0.2f);
+		Level.Tap("Jump");
+		Assert.True(Rise < 3f);
+
+		Host.Axis("Horizontal", -1);
+		Host.Wait(0.1f);
+		Assert.False(player.facingRight);
+		Assert.Equal(180f, player.transform.eulerAngles.y, 2);
+	}
+}
