@@ -44,3 +44,18 @@ static class Level
 
 	public static bool Logged(string entry) { return Host.Log.Any(l => l.StartsWith(entry)); }
 }
+
+static class Keys
+{
+	// holds an axis for the given number of frames, lets go, and waits out the menus' cool-down
+	public static void Nudge(string axis, float value, int frames = 1)
+	{
+		Host.Axis(axis, value);
+		for (int i = 0; i < frames; i++) Host.Step(1 / 60f);
+		Host.Axis(axis, 0);
+		Host.Wait(0.55f);
+	}
+
+	public static bool Active(string name) { return GameObject.Find(name) != null; }
+	public static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
+}
