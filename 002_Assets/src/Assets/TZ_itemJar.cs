@@ -568,7 +568,7 @@ public class tz_itemJar : MonoBehaviour
 			PlayerPrefs.Save();
 			if(PlayerPrefs.GetInt("Sushi Eaten") > 10)
 			{
-				PlayerPrefs.SetString("CatBead", "unlocked");
+				PlayerPrefs.SetString("KittenBead", "unlocked");
 				PlayerPrefs.Save();
 			}
 		}
