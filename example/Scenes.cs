@@ -232,7 +232,7 @@ public static class Scenes
 		Draw(hero, "hero");
 		hero.AddComponent<LineRenderer>();
 		hero.AddComponent<Rigidbody2D>();
-		Circle(hero, 0.15f, false).sharedMaterial = new PhysicsMaterial2D();
+		Circle(hero, 0.17f, false).sharedMaterial = new PhysicsMaterial2D();
 		Make("ButtTrail", hero);
 		Draw(Make("powerupSprite", hero), "power_hero");
 		GameObject bead = Bead(), skull = Skull(), food = Food();
@@ -310,7 +310,7 @@ public static class Scenes
 	{
 		GameObject poo = Particle("PooParticle", 3);
 		poo.layer = Poop;
-		Circle(poo, 0.06f, true);
+		Circle(poo, 0.1f, true);
 		poo.AddComponent<tz_poopTrail>();
 		return poo;
 	}

@@ -2,8 +2,9 @@
 // forces over their mass and drag, and a dynamic body is pushed out of solid colliders; contacts are
 // checked each fixed step and OnTriggerEnter2D/Stay2D/Exit2D or OnCollisionEnter2D/Stay2D/Exit2D are
 // sent to both sides; Linecast and OverlapCircle query layer masks; a spring joint keeps its body within
-// its distance of the connected body. Left out: rotation and torque (colliders are not rotated, a
-// polygon is a box), friction, restitution, continuous collision, and every member the game does not call.
+// its distance of the connected body; friction (0.4 without a material) slows sliding in contact.
+// Left out: rotation and torque (colliders are not rotated, a polygon is a box), restitution,
+// continuous collision, and every member the game does not call.
 using System;
 using System.Collections.Generic;
 
@@ -114,8 +115,8 @@ namespace UnityEngine
 		{
 			public Collider2D a, b;
 			public bool trigger;
-			public bool Equals(Pair o) { return ReferenceEquals(a, o.a) && ReferenceEquals(b, o.b); }
-			public override int GetHashCode() { return a.GetHashCode() * 31 + b.GetHashCode(); }
+			public bool Equals(Pair o) { return ReferenceEquals(a, o.a) && ReferenceEquals(b, o.b) && trigger == o.trigger; }
+			public override int GetHashCode() { return a.GetHashCode() * 31 + b.GetHashCode() + (trigger ? 1 : 0); }
 		}
 
 		internal static void Reset() { contacts.Clear(); }
@@ -224,7 +225,7 @@ namespace UnityEngine
 					if (!trigger)
 					{
 						if (!Dynamic(ra) && !Dynamic(rb)) continue;
-						if (depth > 0) Separate(ra, rb, n, depth);
+						if (depth > 0) Separate(ra, rb, n, depth, (float)Math.Sqrt(Friction(a) * Friction(b)));
 					}
 					now.Add(new Pair { a = a, b = b, trigger = trigger });
 				}
@@ -240,19 +241,26 @@ namespace UnityEngine
 			contacts = now;
 		}
 
-		static void Separate(Rigidbody2D ra, Rigidbody2D rb, Vector2 n, float depth)
+		static float Friction(Collider2D c) { return c.sharedMaterial != null ? c.sharedMaterial.friction : 0.4f; }
+
+		static void Separate(Rigidbody2D ra, Rigidbody2D rb, Vector2 n, float depth, float friction)
 		{
 			bool da = Dynamic(ra), db = Dynamic(rb);
 			float share = da && db ? 0.5f : 1f;
-			if (da) Push(ra, -n, depth * share);
-			if (db) Push(rb, n, depth * share);
+			if (da) Push(ra, -n, depth * share, friction);
+			if (db) Push(rb, n, depth * share, friction);
 		}
 
-		static void Push(Rigidbody2D body, Vector2 dir, float amount)
+		// moves a body out along dir, drops its speed into the contact and, by friction, some of its sliding
+		static void Push(Rigidbody2D body, Vector2 dir, float amount, float friction)
 		{
 			body.transform.position = body.transform.position + (Vector3)(dir * amount);
 			float into = body.velocity.x * dir.x + body.velocity.y * dir.y;
-			if (into < 0) body.velocity = body.velocity - dir * into;
+			if (into >= 0) return;
+			Vector2 v = body.velocity - dir * into, tangent = new Vector2(-dir.y, dir.x);
+			float slide = v.x * tangent.x + v.y * tangent.y;
+			float slowed = Math.Max(0, Math.Abs(slide) + friction * into) * Math.Sign(slide);
+			body.velocity = v + tangent * (slowed - slide);
 		}
 
 		static void Send(Pair p, string message)

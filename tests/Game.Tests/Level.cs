@@ -59,3 +59,32 @@ static class Keys
 	public static bool Active(string name) { return GameObject.Find(name) != null; }
 	public static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
 }
+
+static class Parts
+{
+	public static GameObject Bead { get { return Level.Prefab("type 5").GetComponent<tz_popperAI>().beadPrefab; } }
+	public static GameObject Bulb { get { return Level.Prefab("type 1").GetComponent<tz_pustule>().bulbObject; } }
+	public static tz_HeartsController Hearts(GameObject display) { return display.GetComponent<tz_HeartsController>(); }
+	public static tz_HeartsController PlayerHearts { get { return Hearts(GameObject.Find("PlayerHearts")); } }
+
+	public static int Count(tz_HeartsController hearts)
+	{
+		int count = 0;
+		for (int i = 1; i < hearts.transform.childCount; i++)
+			if (hearts.transform.GetChild(i).GetComponent<UnityEngine.UI.Image>().enabled) count++;
+		return count;
+	}
+
+	public static int Named(string name) { return Host.Objects.Count(o => o.name == name); }
+
+	// spawns until the Start of the spawned object lets it stay (pustules vanish 3 in 10)
+	public static GameObject Staying(GameObject prefab, float dx, float dy)
+	{
+		while (true)
+		{
+			GameObject go = Level.Spawn(prefab, dx, dy);
+			Host.Step(1 / 60f);
+			if (go) return go;
+		}
+	}
+}
