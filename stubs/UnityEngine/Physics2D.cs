@@ -109,7 +109,7 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		const float Gravity = -9.81f, Skin = 0.01f;
-		static HashSet<Pair> contacts = new HashSet<Pair>();
+		static List<Pair> contacts = new List<Pair>();
 
 		struct Pair : IEquatable<Pair>
 		{
@@ -210,7 +210,7 @@ namespace UnityEngine
 			Rigidbody2D[] bodies = new Rigidbody2D[colliders.Count];
 			for (int i = 0; i < colliders.Count; i++) bodies[i] = colliders[i].attachedRigidbody;
 
-			HashSet<Pair> now = new HashSet<Pair>();
+			List<Pair> now = new List<Pair>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
@@ -230,13 +230,14 @@ namespace UnityEngine
 					now.Add(new Pair { a = a, b = b, trigger = trigger });
 				}
 
+			HashSet<Pair> before = new HashSet<Pair>(contacts), after = new HashSet<Pair>(now);
 			foreach (Pair p in now)
 			{
-				bool stay = contacts.Contains(p);
+				bool stay = before.Contains(p);
 				Send(p, p.trigger ? (stay ? "OnTriggerStay2D" : "OnTriggerEnter2D") : (stay ? "OnCollisionStay2D" : "OnCollisionEnter2D"));
 			}
 			foreach (Pair p in contacts)
-				if (!now.Contains(p) && p.a && p.b && p.a.gameObject.activeInHierarchy && p.b.gameObject.activeInHierarchy)
+				if (!after.Contains(p) && p.a && p.b && p.a.gameObject.activeInHierarchy && p.b.gameObject.activeInHierarchy)
 					Send(p, p.trigger ? "OnTriggerExit2D" : "OnCollisionExit2D");
 			contacts = now;
 		}
