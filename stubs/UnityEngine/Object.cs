@@ -233,7 +233,7 @@ namespace UnityEngine
 
 		static float Div(float a, float b) { return b == 0 ? a : a / b; }
 
-		public Vector3 lossyScale { get { return parentT != null ? Vector3.Scale(parentT.lossyScale, localScale) : localScale; } }
+		internal Vector3 lossyScale { get { return parentT != null ? Vector3.Scale(parentT.lossyScale, localScale) : localScale; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -241,7 +241,7 @@ namespace UnityEngine
 			return parentT != null ? parentT.TransformPoint(q) : q;
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 p)
+		internal Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 q = parentT != null ? parentT.InverseTransformPoint(p) : p;
 			Vector3 v = Quaternion.Inverse(localRotation) * (q - localPosition);

@@ -45,7 +45,7 @@ namespace UnityEngine
 		public Vector2 offset;
 		public PhysicsMaterial2D sharedMaterial;
 
-		public Rigidbody2D attachedRigidbody
+		internal Rigidbody2D attachedRigidbody
 		{
 			get
 			{
@@ -93,7 +93,7 @@ namespace UnityEngine
 	public class Collision2D
 	{
 		public Collider2D collider;
-		public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
+		internal Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
 		public Transform transform { get { return gameObject.transform; } }
 	}
@@ -101,8 +101,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point;
-		public float distance;
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -291,11 +289,6 @@ namespace UnityEngine
 				if (!OnMask(c, layerMask)) continue;
 				float t = Enter(c, start, d);
 				if (t >= 0 && t < bestT) { bestT = t; best.collider = c; }
-			}
-			if (best.collider != null)
-			{
-				best.point = start + d * bestT;
-				best.distance = d.magnitude * bestT;
 			}
 			return best;
 		}

@@ -34,7 +34,7 @@ namespace UnityEngine.UI
 
 	public class Slider : Behaviour
 	{
-		public float minValue = 0f, maxValue = 1f;
+		internal float minValue = 0f, maxValue = 1f;
 		float current;
 		public float value
 		{
@@ -49,8 +49,8 @@ namespace UnityEngine.EventSystems
 {
 	public class EventSystem : Behaviour
 	{
-		public GameObject currentSelectedGameObject;
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+		internal GameObject selected;
+		public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
 	}
 }
 

@@ -167,6 +167,16 @@ public class LevelTests
 		Assert.Equal(0, PlayerPrefs.GetInt("Sushi Eaten"));
 	}
 
+	// holds Switch until time stops, then moves the marker one bead along
+	static void MarkFirstBead()
+	{
+		Host.Hold("Switch", true);
+		Host.Wait(0.3f);
+		Host.Axis("Horizontal", 1);
+		Host.Wait(2 / 60f);
+		Host.Axis("Horizontal", 0);
+	}
+
 	[Fact]
 	public void Switch_stops_time_marks_a_bead_red_when_dead_and_swaps_sprite_hearts_and_power_with_a_live_one()
 	{
@@ -178,13 +188,9 @@ public class LevelTests
 		Hearts(ai.myHeartsContainer).changeHeartCount(-3);
 		Host.Wait(0.1f);
 
-		Host.Hold("Switch", true);
-		Host.Wait(0.3f);
+		MarkFirstBead();
 		Assert.Equal(0f, Time.timeScale);
 		GameObject marker = GameObject.Find("playerSelectionDisplay");
-		Host.Axis("Horizontal", 1);
-		Host.Wait(2 / 60f);
-		Host.Axis("Horizontal", 0);
 		Assert.Equal(new Color32(160, 35, 35, 210), (Color32)marker.GetComponent<SpriteRenderer>().color);
 		Host.Hold("Switch", false);
 		Host.Wait(0.2f);
@@ -192,11 +198,7 @@ public class LevelTests
 		Assert.Equal("hero", player.GetComponent<SpriteRenderer>().sprite.name);
 
 		ai.Revive();
-		Host.Hold("Switch", true);
-		Host.Wait(0.3f);
-		Host.Axis("Horizontal", 1);
-		Host.Wait(2 / 60f);
-		Host.Axis("Horizontal", 0);
+		MarkFirstBead();
 		Assert.Equal(new Color32(255, 255, 255, 210), (Color32)marker.GetComponent<SpriteRenderer>().color);
 		Host.Hold("Switch", false);
 		Host.Wait(0.3f);
