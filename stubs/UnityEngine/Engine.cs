@@ -294,7 +294,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f)
 		{
-			if (f.IsNotSerialized || f.IsStatic) return false;
+			if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsStatic) return false;
 			if (f.DeclaringType.Assembly == typeof(Object).Assembly) return true;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 		}
@@ -310,7 +310,7 @@ namespace UnityEngine
 					Type ft = f.FieldType;
 					if (ft == typeof(string)) f.SetValue(obj, string.Empty);
 					else if (ft.IsArray) f.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0));
-					else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft))
+					else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(ft))
 					{
 						object value = Activator.CreateInstance(ft, true);
 						Defaults(value);
@@ -338,7 +338,7 @@ namespace UnityEngine
 				for (int i = 0; i < a.Length; i++) r.SetValue(Copy(a.GetValue(i), map), i);
 				return r;
 			}
-			if (value.GetType().IsSerializable)
+			if (value.GetType().IsDefined(typeof(SerializableAttribute), false))
 			{
 				object r = Activator.CreateInstance(value.GetType(), true);
 				CopyFields(value, r, value.GetType(), map);
