@@ -33,12 +33,8 @@ public static class Program
 				case "down": Host.Hold(w[1], true); break;
 				case "up": Host.Hold(w[1], false); break;
 				case "wait":
-					float seconds = float.Parse(w[1], Invariant);
-					for (float t = 0; t < seconds - 1e-4f && !Host.Quit; t += 1f / 60f)
-					{
-						Host.Step(1f / 60f);
-						Flush();
-					}
+					Host.Wait(float.Parse(w[1], Invariant));
+					Flush();
 					break;
 				case "show":
 					foreach (GameObject go in new List<GameObject>(Host.Objects))
