@@ -46,6 +46,7 @@ public static class Program
 				default: Console.WriteLine("unknown command: " + line); break;
 			}
 		}
+		Application.Quit(); // the window closing ends the game, and with it the prefs are written
 	}
 
 	static void Flush()

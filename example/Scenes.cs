@@ -226,7 +226,7 @@ public static class Scenes
 		GameObject snow = GameMaster().particles[0];
 		GameObject floor = new GameObject("Floor") { layer = TractWall };
 		floor.transform.position = new Vector3(0, -0.5f, 0);
-		floor.AddComponent<BoxCollider2D>().size = new Vector2(400, 0.4f);
+		floor.AddComponent<BoxCollider2D>().size = new Vector2(1e6f, 0.4f); // under the whole endless level
 
 		GameObject hero = new GameObject("Hero") { tag = "Player" };
 		Draw(hero, "hero");
@@ -348,9 +348,10 @@ public static class Scenes
 		ai.pustuleSprites = Arts("pustule_1", "pustule_2", "pustule_3", "pustule_4");
 		ai.bulbParticle = Particle("BulbParticle", 2);
 		ai.bulbObject = bulb;
+		// the sprite at the scale the hero's grab implies (its 1.14 circle is about 0.11 across)
 		GameObject body = Make("pustule_sprite", pustule);
+		body.transform.localScale = new Vector3(0.1f, 0.1f, 1);
 		Draw(body, "pustule_1");
-		Circle(body, 0.12f, false);
 		Draw(Make("pustule_base", pustule), "pustule_base");
 		return Host.Prefab(pustule);
 	}

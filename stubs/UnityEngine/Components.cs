@@ -1,5 +1,6 @@
 // Stand-in for Unity's rendering and sound components. Nothing is drawn or played: each keeps what
-// the game sets and reads. A sound played is written to the host's log ("sound NAME volume V pitch P"),
+// the game sets and reads. A sound played is written to the host's log ("sound NAME volume V pitch P",
+// V the volume heard: the clip's volume times AudioListener.volume),
 // and OnBecameInvisible is sent when a renderer's object leaves the main camera's view.
 // Left out: materials, meshes, particle simulation, audio mixing, every member the game does not call.
 using System.Collections.Generic;
@@ -19,7 +20,7 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
-			Engine.log.Add(string.Format(CultureInfo.InvariantCulture, "sound {0} volume {1:0.00} pitch {2:0.00}", clip == null ? "none" : clip.name, volumeScale, pitch));
+			Engine.log.Add(string.Format(CultureInfo.InvariantCulture, "sound {0} volume {1:0.00} pitch {2:0.00}", clip == null ? "none" : clip.name, volumeScale * AudioListener.volume, pitch));
 		}
 	}
 

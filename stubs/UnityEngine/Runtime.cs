@@ -1,10 +1,12 @@
 // Stand-in for Unity's runtime services the game calls: Time, Input (fed by the host), PlayerPrefs
-// (kept in a file the host names), Application, Cursor, Debug, AudioListener and Resources.
+// (kept in a file the host names, written on Save and on Quit), Application, Cursor, Debug,
+// AudioListener and Resources.
 // Left out: real devices, axis smoothing and dead zones, the registry-backed prefs store.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -55,7 +57,7 @@ namespace UnityEngine
 			return GetButtonDown(key == KeyCode.Return ? "return" : key == KeyCode.KeypadEnter ? "enter" : key == KeyCode.Space ? "space" : "none");
 		}
 		public static bool GetMouseButtonDown(int button) { return GetButtonDown("mouse" + button); }
-		public static bool anyKey { get { return held.Count > 0; } }
+		public static bool anyKey { get { return held.Count > 0 || axes.Values.Any(v => v != 0f); } }
 	}
 
 	public static class PlayerPrefs
@@ -111,7 +113,7 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get { return Engine.level; } }
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
-		public static void Quit() { Engine.quit = true; Engine.log.Add("quit"); }
+		public static void Quit() { Engine.quit = true; Engine.log.Add("quit"); PlayerPrefs.Save(); }
 	}
 
 	public enum CursorLockMode { None, Locked }

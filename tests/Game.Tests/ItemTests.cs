@@ -122,9 +122,9 @@ public class ItemTests
 	{
 		tz_soundEffects sounds = Level.Empty().playerSoundEffect_controller;
 		sounds.playSound(sounds.otherSounds.explosion);
-		Assert.Matches(@"^sound explosion volume 0\.15 pitch 0\.9[7-9]|^sound explosion volume 0\.15 pitch 1\.00", Host.Log[Host.Log.Count - 1]);
+		Assert.Matches(@"^sound explosion volume 0\.11 pitch 0\.9[7-9]|^sound explosion volume 0\.11 pitch 1\.00", Host.Log[Host.Log.Count - 1]);
 		sounds.playSound(sounds.heroSounds.pain);
-		Assert.Equal("sound hero_pain volume 1.25", Host.Log[Host.Log.Count - 1].Substring(0, 27));
+		Assert.Equal("sound hero_pain volume 0.88", Host.Log[Host.Log.Count - 1].Substring(0, 27));
 		sounds.playSound(null);
 		Assert.StartsWith("sound test", Host.Log[Host.Log.Count - 1]);
 		Assert.NotNull(sounds.GetComponent<AudioSource>());

@@ -125,6 +125,8 @@ public class LevelTests
 		PlayerPrefs.SetInt("Beads Collected", 12);
 		Host.Step(1 / 60f);
 		Assert.True(player.Exits_OPEN);
+		Application.Quit();
+		Assert.Contains("WizardBead\tunlocked", System.IO.File.ReadAllLines(Level.Prefs));
 	}
 
 	[Fact]

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,7 +36,8 @@ public class MenuTests
 		Assert.Equal("Splash", Application.loadedLevelName);
 		Host.Wait(3);
 		Assert.True(Active("ContinueText"));
-		Level.Tap("space");
+		Host.Axis("Horizontal", 1);
+		Host.Wait(0.05f);
 		Assert.Equal("Start", Application.loadedLevelName);
 
 		Level.Load("Splash");
@@ -137,6 +140,8 @@ public class MenuTests
 		Level.Tap("Back");
 		Assert.False(Active("SettingsMenu"));
 		Assert.Equal("Top Score: 900", Text("TopScore"));
+		Nudge("Vertical", -1);
+		Assert.InRange(float.Parse(Host.Log.Last(l => l.StartsWith("sound pop")).Split(' ')[3], CultureInfo.InvariantCulture), 1.06f, 1.27f);
 	}
 
 	[Fact]

@@ -10,7 +10,9 @@ public class PlayerTests
 	public void Jumps_from_the_ground_once_more_in_the_air_and_turns_to_face_left()
 	{
 		tz_playerController2D player = Level.Empty();
+		player.transform.position = new Vector3(300, 0, 0);
 		Host.Wait(0.5f);
+		Assert.Equal(-0.13f, player.transform.position.y, 2);
 		Level.Tap("Jump");
 		Assert.True(Rise > 3.5f);
 		Host.Wait(0.3f);

@@ -44,9 +44,11 @@ public class PowerTests
 	{
 		tz_playerController2D player = Bead("hero");
 		GameObject pustule = Staying(Level.Prefab("type 1"), 0.25f, 0.05f);
+		float x = player.transform.position.x;
 		Host.Axis("Action", 1);
 		Host.Wait(0.1f);
 		Assert.Equal("DeadP", pustule.name);
+		Assert.Equal(x, player.transform.position.x, 2);
 		Assert.Same(player.transform, pustule.transform.parent);
 		Host.Axis("Action", 0);
 		Host.Wait(0.2f);
