@@ -46,7 +46,7 @@ public static class Program
 				default: Console.WriteLine("unknown command: " + line); break;
 			}
 		}
-		Application.Quit(); // the window closing ends the game, and with it the prefs are written
+		if (!Host.Quit) Application.Quit(); // the window closing ends the game, and with it the prefs are written
 	}
 
 	static void Flush()
