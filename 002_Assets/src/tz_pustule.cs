@@ -162,6 +162,7 @@ public class tz_pustule : MonoBehaviour
             StopCoroutine("burnTimer");
             StopCoroutine("freezeTimer");
             StopCoroutine("waitAndExplode");
+            burned = cut = shocked = infected = false; //the stopped timers can no longer clear their own effects
 
             canSquish = false;
             transform.localScale = startScale;
@@ -222,6 +223,7 @@ public class tz_pustule : MonoBehaviour
             StopCoroutine("burnTimer");
             StopCoroutine("freezeTimer");
             StopCoroutine("waitAndExplode");
+            frozen = cut = shocked = infected = false;
 
             if (transform.childCount > 2)
             {
@@ -291,6 +293,7 @@ public class tz_pustule : MonoBehaviour
             StopCoroutine("burnTimer");
             StopCoroutine("freezeTimer");
             StopCoroutine("waitAndExplode");
+            frozen = burned = shocked = infected = false;
 
             if (transform.childCount > 2)
             {
@@ -359,6 +362,7 @@ public class tz_pustule : MonoBehaviour
             StopCoroutine("burnTimer");
             StopCoroutine("freezeTimer");
             StopCoroutine("waitAndExplode");
+            frozen = burned = cut = shocked = false;
 
             if (transform.childCount > 2)
             {
@@ -427,6 +431,7 @@ public class tz_pustule : MonoBehaviour
             StopCoroutine("burnTimer");
             StopCoroutine("freezeTimer");
             StopCoroutine("waitAndExplode");
+            frozen = burned = cut = infected = false;
 
             if (transform.childCount > 2)
             {

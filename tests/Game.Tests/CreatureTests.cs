@@ -43,8 +43,11 @@ public class CreatureTests
 		Assert.Equal(3, pustule.transform.childCount);
 		pustule.burnPustule();
 		Assert.False(pustule.transform.GetChild(pustule.transform.childCount - 1).name == "SnowParticle(Clone)" && pustule.transform.childCount > 3);
+		Host.Wait(8);
+		Assert.False(pustule.frozen || pustule.burned);
+		Assert.Equal(Color.white, look.color);
 		pustule.shockPustule();
-		Assert.True(pustule.frozen && pustule.burned && pustule.shocked);
+		Assert.True(pustule.shocked);
 		Host.Wait(0.1f);
 		Assert.True(pustule);
 		Host.Wait(2);

@@ -209,6 +209,21 @@ public class LevelTests
 		Assert.Equal("clown", PlayerHearts.transform.GetChild(0).GetComponent<Image>().sprite.name);
 		Assert.Equal("hero", ai.myHeartsContainer.transform.GetChild(0).GetComponent<Image>().sprite.name);
 		Assert.Equal("bomb", player.GetComponent<tz_playerPowerups>().currentPowerup);
+
+		// opened again without a move, or moved back onto the hero, the marker swaps with no bead
+		Host.Hold("Switch", true);
+		Host.Wait(0.3f);
+		Host.Hold("Switch", false);
+		Host.Wait(0.3f);
+		Assert.Equal("clown", player.GetComponent<SpriteRenderer>().sprite.name);
+		MarkFirstBead();
+		Host.Wait(10 / 60f);
+		Host.Axis("Horizontal", -1);
+		Host.Wait(2 / 60f);
+		Host.Axis("Horizontal", 0);
+		Host.Hold("Switch", false);
+		Host.Wait(0.3f);
+		Assert.Equal("clown", player.GetComponent<SpriteRenderer>().sprite.name);
 	}
 
 	[Fact]

@@ -96,11 +96,13 @@ public class MenuTests
 		Assert.Equal(4, GameObject.Find("BeadPicker").GetComponent<tz_beadPicker>().startingBead);
 		Assert.True(Active("Difficulty"));
 
+		Nudge("Vertical", -1);
 		Level.Tap("Back");
 		Assert.Null(GameObject.Find("BeadPicker"));
 		Assert.True(Active("BeadSelection"));
 		Level.Tap("return");
 		Nudge("Vertical", -1);
+		Assert.Equal("Start", Application.loadedLevelName);
 		Nudge("Vertical", -1);
 		Nudge("Vertical", -1);
 		Assert.Equal(new Color32(203, 77, 77, 255), (Color32)ButtonColor("Hard"));
@@ -169,6 +171,12 @@ public class MenuTests
 		Assert.Equal("", PlayerPrefs.GetString("WizardBead"));
 		Host.Wait(1.3f);
 		Assert.False(Active("ResetPopup"));
+		Level.Tap("Back");
+		Nudge("Vertical", -1);
+		Level.Tap("return");
+		Host.Wait(0.8f);
+		Nudge("Horizontal", -1);
+		Assert.Equal("Unlock by collecting 15,000 \n Points in one game", Text("BeadInfo"));
 	}
 
 	[Fact]

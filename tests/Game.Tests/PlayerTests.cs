@@ -26,5 +26,18 @@ public class PlayerTests
 		Host.Wait(0.1f);
 		Assert.False(player.facingRight);
 		Assert.Equal(180f, player.transform.eulerAngles.y, 2);
+
+		// a wall jump pushes away from the wall, on either side
+		Host.Axis("Horizontal", 0);
+		GameObject wall = new GameObject("Wall") { layer = LayerMask.NameToLayer("TractWall") };
+		wall.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 2);
+		foreach (float side in new[] { -1f, 1f })
+		{
+			wall.transform.position = player.transform.position + new Vector3(side * 0.4f, 0, 0);
+			Host.Press("Jump");
+			Host.Step(1 / 60f);
+			Assert.Equal(-side * 4, player.GetComponent<Rigidbody2D>().velocity.x);
+			Host.Step(1 / 60f);
+		}
 	}
 }

@@ -843,6 +843,8 @@ public class tz_startMenuSystem : MonoBehaviour {
 				DifficultyMenu.SetActive(false);
 				SelectionMenu.SetActive(true);
 				canPick = true;
+				//forget the highlighted difficulty so the next bead pick does not start the game with it
+				selectedDifficulty = string.Empty;
 			}//end back button eqaul to return
 			
 		}//end difficultyMenu active
@@ -1600,6 +1602,8 @@ public class tz_startMenuSystem : MonoBehaviour {
 		PlayerPrefs.SetInt("Levels Lasted", 0);
 		PlayerPrefs.SetInt("Beads Collected", 0);
 		PlayerPrefs.Save();
+		//re-read the bead locks so the cleared beads are locked again
+		checkBeadLocks();
 		//start timer then show settingsmenu again
 		StartCoroutine("resetEverythingTimer");
 	}//end resetEverythingRIGHT

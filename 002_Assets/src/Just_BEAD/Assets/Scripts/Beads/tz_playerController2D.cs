@@ -543,6 +543,7 @@ public class tz_playerController2D : MonoBehaviour {
 				{
 					canInitPlayerSelection = false;
 					playerSelection = 0;
+					selectedBeadToChange = null;
 					
 					// initialize the display on the hero bead
 					selectionPlacement = new Vector3(transform.position.x, transform.position.y + .15f, transform.position.z);
@@ -701,6 +702,9 @@ public class tz_playerController2D : MonoBehaviour {
 
 		Color redColorWrong = new Color32(160,35,35,210);
 		Color whiteColorCorrect = new Color32(255,255,255,210);
+
+		// no bead is marked until a bead's branch below marks it (the marker may fall back to the hero)
+		selectedBeadToChange = null;
 
 		if(playerSelection == 0)
 		{
@@ -872,7 +876,7 @@ public class tz_playerController2D : MonoBehaviour {
 
 	void WallJump(int jumpPushForce)
 	{
-		GetComponent<Rigidbody2D>().velocity = new Vector2(jumpPower + jumpPushForce, jumpPower * 2);
+		GetComponent<Rigidbody2D>().velocity = new Vector2(-jumpPushForce, jumpPower * 2);
 	}
 
 
