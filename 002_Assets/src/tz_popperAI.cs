@@ -40,7 +40,7 @@ public class tz_popperAI : MonoBehaviour
             Destroy(gameObject);
         }
 
-        if(playerAI.poppersToCreate > 0)
+        else if(playerAI.poppersToCreate > 0)
         {
             playerAI.poppersToCreate--;
         }

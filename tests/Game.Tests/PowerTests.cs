@@ -58,7 +58,7 @@ public class PowerTests
 	}
 
 	[Fact]
-	public void Clown_drops_ticking_bombs_three_at_most_that_explode_with_sound_particle_and_shake()
+	public void Clown_drops_ticking_bombs_two_at_most_that_explode_with_sound_particle_and_shake()
 	{
 		Bead("clown");
 		Host.Axis("Action", 1);
@@ -66,7 +66,7 @@ public class PowerTests
 		GameObject bomb = GameObject.Find("Bomb(Clone)");
 		Assert.True(Level.Logged("sound clown_attack"));
 		Host.Wait(2);
-		Assert.Equal(3, Alive("Bomb(Clone)"));
+		Assert.Equal(2, Alive("Bomb(Clone)"));
 		Host.Axis("Action", 0);
 		while (bomb.tag != "Explosion") Host.Step(1 / 60f);
 		Host.Step(1 / 60f);

@@ -95,7 +95,7 @@ public class tz_itemJar : MonoBehaviour
 		}
 		else if(outOf >= 9 && outOf <= 10)
 		{
-			 myRigi.AddForce(Vector3.right * force);
+			 myRigi.AddForce(Vector3.left * force);
 		}
 		else
 		{
@@ -466,6 +466,11 @@ public class tz_itemJar : MonoBehaviour
 				death(0.05f);
 			}
 		}
+		//nothing to clear - destroy item
+		if(bulbs.Length == 0)
+		{
+			death(0.05f);
+		}
 	}
 
 	void removePustules(GameObject sentGO)
@@ -488,6 +493,11 @@ public class tz_itemJar : MonoBehaviour
 				//destroy item
 				death(0.05f);
 			}
+		}
+		//nothing to clear - destroy item
+		if(pustules.Length == 0)
+		{
+			death(0.05f);
 		}
 	}
 
@@ -534,6 +544,11 @@ public class tz_itemJar : MonoBehaviour
 				//destroy item
 				death(0.5f);
 			}
+		}
+		//nothing to clear - destroy item
+		if(enemies.Length == 0)
+		{
+			death(0.5f);
 		}
 	}
 

@@ -68,7 +68,7 @@ public class tz_PauseMenu : MonoBehaviour {
 
 	void Update () {
 		if (paused && !SettingsMenu.activeSelf) {
-			screenFadeColorSave = screenFade.color;
+			if (!screenFade.gameObject.activeSelf) { screenFadeColorSave = screenFade.color; }
 			screenFade.color = Color.Lerp(Color.black, Color.clear, 0.5f);
 			screenFade.gameObject.SetActive(true);
 
@@ -170,7 +170,7 @@ public class tz_PauseMenu : MonoBehaviour {
 			canTraverseSettingsMenu = true;
 
 			//Turns off all hoverText on Serttings Menu open
-			exithoverText("unpaus");
+			exithoverText("unpause");
 			exithoverText("settings");
 			exithoverText("quit");
 		} else if (openClose == "close") {

@@ -62,7 +62,7 @@ public class tz_enemyAI : MonoBehaviour {
 		scaleAmount = Random.Range(1f, 1.07f);
 		timeScaleAmount = Random.Range(5f, 6f);
 		
-		health = Random.Range(2, 3);
+		health = Random.Range(2, 4);
 		onCD = false;
 		canDie = true;
 		startColor = transform.GetChild(0).GetComponent<SpriteRenderer>().color;

@@ -74,7 +74,7 @@ public class tz_skullDropPustule : MonoBehaviour {
 		} else {
 			
 			if(childNumber < 5) {
-				childNumber = childNumber + 1;
+				childNumber = childNumber + numberOfSkulls;
 				
 				Vector3 descendLocation = new Vector3(Random.Range(-0.001f, 0.001f), 0.5f, 0);
 				Vector3 spawnLocation = transform.TransformPoint(descendLocation);

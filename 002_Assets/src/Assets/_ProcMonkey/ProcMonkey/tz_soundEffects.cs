@@ -146,7 +146,7 @@ public class tz_soundEffects : MonoBehaviour {
 		}
 
 		thisAudSource.PlayOneShot(selectedSound, volume);
-		clipLength = selectedSound.length;
+		clipLength = selectedSound.length / thisAudSource.pitch;
 		selectedSound = null;
 
 		Destroy(thisAudSource, clipLength);

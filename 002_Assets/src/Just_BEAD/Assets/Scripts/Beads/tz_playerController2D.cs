@@ -1241,6 +1241,14 @@ public class tz_playerController2D : MonoBehaviour {
 		else if(onOff == "off")
 		{
 			StopCoroutine("InvincibilityTimer");
+			// undo what the stopped timer would have undone at its end
+			if(invincible)
+			{
+				myRenderer.color = selectedColor;
+				GameObject invincibleP = GameObject.Find("invincibleParticle");
+				if(invincibleP)
+					Destroy(invincibleP);
+			}
 			invincible = false;
 		}
 	}

@@ -106,7 +106,7 @@ public class tz_playerPowerups : MonoBehaviour {
                         canThrow = false;
                         shootObject(attachedOBJ); //THE FIRST OBJECT
                         if (transform.childCount > 2) {
-                            for (int x = 0; x < transform.childCount; x++) {
+                            for (int x = transform.childCount - 1; x >= 0; x--) {
                                 if (transform.GetChild(x).name != "ButtTrail" && transform.GetChild(x).name != "powerupSprite" && transform.GetChild(x).name != "invincibleParticle" && transform.GetChild(x).gameObject != attachedOBJ) {
                                     shootObject(transform.GetChild(x).gameObject);
                                 }
@@ -118,7 +118,7 @@ public class tz_playerPowerups : MonoBehaviour {
 
             /* - Clown bomb - powerup */
             if (currentPowerup == powerupsTypes[1]) {
-                if (numberOfActiveBombs <= maxBombs) {
+                if (numberOfActiveBombs < maxBombs) {
                     if (Input.GetAxis("Action") > 0.25f) {
                         tryCreateBomb();
                     }
@@ -516,7 +516,7 @@ public class tz_playerPowerups : MonoBehaviour {
 
     /* - Clown bomb - powerup */
     void tryCreateBomb() {
-        if (numberOfActiveBombs <= maxBombs && canCreateBomb) {
+        if (numberOfActiveBombs < maxBombs && canCreateBomb) {
             canCreateBomb = false;
             Vector3 buttVect;
             if (playerController.facingRight) {
