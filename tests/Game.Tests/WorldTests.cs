@@ -37,6 +37,15 @@ public class WorldTests
 		universe.transform.position = new Vector3(5, 0, 0);
 		Host.Step(1 / 60f);
 		Assert.Equal(new float[] { 0, 5, 10 }, Built().Select(o => o.transform.position.x).OrderBy(x => x));
+
+		// a new column out of bounds stays empty, so moving back keeps what is still in the grid
+		universe.useMaxX = true;
+		universe.maxX = 10;
+		universe.transform.position = new Vector3(10, 0, 0);
+		Host.Step(1 / 60f);
+		universe.transform.position = new Vector3(5, 0, 0);
+		Host.Step(1 / 60f);
+		Assert.Equal(new float[] { 0, 5, 10 }, Built().Select(o => o.transform.position.x).OrderBy(x => x));
 	}
 
 	[Fact]

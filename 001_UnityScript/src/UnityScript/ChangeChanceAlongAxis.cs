@@ -16,6 +16,8 @@ public class ChangeChanceAlongAxis : MonoBehaviour
         {
             var lowerObject = ((Universe) GetComponent(typeof(Universe))).GetObjectType(lowerType);
             var upperObject = ((Universe) GetComponent(typeof(Universe))).GetObjectType(upperType);
+            if (lowerObject == null || upperObject == null)
+                return;
             if (axis == Axis.X)
                 if (transform.position.x <= lower)
                 {

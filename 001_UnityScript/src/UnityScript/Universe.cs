@@ -190,6 +190,7 @@ public class Universe : MonoBehaviour
     
     public virtual void  TryBuilding(int x, int y, int z)
     {
+        grid[x, y, z] = null;
         var objectType = ChooseObject();
         if (objectType != null)
         {
@@ -205,10 +206,10 @@ public class Universe : MonoBehaviour
     
     void  CheckErrors ()
     {
-        var totalChance = 0;
+        var totalChance = 0.0f;
         foreach (var ot in objectTypes)
         {
-            totalChance += (int) (ot.chance);
+            totalChance += ot.chance;
             if (ot.transform == null)
             {
                 errorless = false;
