@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Linq;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -80,17 +79,14 @@ public class Universe : MonoBehaviour
     
     public virtual void  Initialize ()
     {
-        grid = (Transform[, ,]) Array.CreateInstance(typeof(Transform), (uint) (gridSize.x), (uint) (gridSize.y), (uint) (gridSize.z));
+        grid = new Transform[(int) gridSize.x, (int) gridSize.y, (int) gridSize.z];
         if (generateInitially)
         {
-            var ugx = gridSize.x;
-            for (var x = 0; x < ugx; x++)
+            for (var x = 0; x < gridSize.x; x++)
             {
-                var ugy = gridSize.y;
-                for (var y = 0; y < ugy; y++)
+                for (var y = 0; y < gridSize.y; y++)
                 {
-                    var ugz = gridSize.z;
-                    for (var z = 0; z < ugz; z++)
+                    for (var z = 0; z < gridSize.z; z++)
                     {
                         TryBuilding(x, y, z);
                     }
@@ -101,16 +97,16 @@ public class Universe : MonoBehaviour
     
     public virtual ObjectType ChooseObject()
     {
-        var pir = UnityEngine.Random.Range(0.0f, 1.0f);
-        var pi = 0;
-        while (pi < objectTypes.Length)
+        var pick = UnityEngine.Random.Range(0.0f, 1.0f);
+        var index = 0;
+        while (index < objectTypes.Length)
         {
-            var rsum = 0.0f;
-            for (var pi2 = pi; pi2 >= 0; pi2--)
-                rsum += objectTypes[pi2].chance;
-            if (rsum > pir)
-                return objectTypes[pi];
-            pi += 1;
+            var chanceSum = 0.0f;
+            for (var earlier = index; earlier >= 0; earlier--)
+                chanceSum += objectTypes[earlier].chance;
+            if (chanceSum > pick)
+                return objectTypes[index];
+            index += 1;
         }
         return null;
     }
@@ -199,7 +195,7 @@ public class Universe : MonoBehaviour
             if (InBounds(worldpos))
             {
                 grid[x, y, z] = (Transform) Instantiate(objectType.transform, worldpos, Quaternion.identity);
-                grid[x, y, z].gameObject.name = RuntimeServices.op_Addition(objectType.transform.gameObject.name, "_new");
+                grid[x, y, z].gameObject.name = objectType.transform.gameObject.name + "_new";
             }
         }
     }
@@ -225,14 +221,11 @@ public class Universe : MonoBehaviour
     
     void  ShiftRight()
     {
-        var ugx = gridSize.x;
-        for (var x = 0; x < ugx; x++)
+        for (var x = 0; x < gridSize.x; x++)
         {
-            var ugy = gridSize.y;
-            for (var y = 0; y < ugy; y++)
+            for (var y = 0; y < gridSize.y; y++)
             {
-                var ugz = gridSize.z;
-                for (var z = 0; z < ugz; z++)
+                for (var z = 0; z < gridSize.z; z++)
                 {
                     if (x < gridSize.x - 1)
                     {
@@ -252,14 +245,11 @@ public class Universe : MonoBehaviour
     
     void  ShiftLeft()
     {
-        var ugx = gridSize.x;
-        for (var x = (int) ugx - 1; x >= 0; x--)
+        for (var x = (int) gridSize.x - 1; x >= 0; x--)
         {
-            var ugy = gridSize.y;
-            for (var y = 0; y < ugy; y++)
+            for (var y = 0; y < gridSize.y; y++)
             {
-                var ugz = gridSize.z;
-                for (var z = 0; z < ugz; z++)
+                for (var z = 0; z < gridSize.z; z++)
                 {
                     if (x > 0)
                     {
@@ -279,14 +269,11 @@ public class Universe : MonoBehaviour
     
     void  ShiftForward()
     {
-        var ugx = gridSize.x;
-        for (var x = 0; x < ugx; x++)
+        for (var x = 0; x < gridSize.x; x++)
         {
-            var ugy = gridSize.y;
-            for (var y = 0; y < ugy; y++)
+            for (var y = 0; y < gridSize.y; y++)
             {
-                var ugz = gridSize.z;
-                for (var z = 0; z < ugz; z++)
+                for (var z = 0; z < gridSize.z; z++)
                 {
                     if (z < gridSize.z - 1)
                     {
@@ -306,14 +293,11 @@ public class Universe : MonoBehaviour
     
     void  ShiftBack()
     {
-        var ugx = gridSize.x;
-        for (var x = 0; x < ugx; x++)
+        for (var x = 0; x < gridSize.x; x++)
         {
-            var ugy = gridSize.y;
-            for (var y = 0; y < ugy; y++)
+            for (var y = 0; y < gridSize.y; y++)
             {
-                var ugz = gridSize.z;
-                for (var z = (int) ugz - 1; z >= 0; z--)
+                for (var z = (int) gridSize.z - 1; z >= 0; z--)
                 {
                     if (z > 0)
                     {
@@ -333,14 +317,11 @@ public class Universe : MonoBehaviour
     
     void  ShiftUp()
     {
-        var ugx = gridSize.x;
-        for (var x = 0; x < ugx; x++)
+        for (var x = 0; x < gridSize.x; x++)
         {
-            var ugy = gridSize.y;
-            for (var y = 0; y < ugy; y++)
+            for (var y = 0; y < gridSize.y; y++)
             {
-                var ugz = gridSize.z;
-                for (var z = 0; z < ugz; z++)
+                for (var z = 0; z < gridSize.z; z++)
                 {
                     if (y < gridSize.y - 1)
                     {
@@ -360,14 +341,11 @@ public class Universe : MonoBehaviour
     
     void  ShiftDown()
     {
-        var ugx = gridSize.x;
-        for (var x = 0; x < ugx; x++)
+        for (var x = 0; x < gridSize.x; x++)
         {
-            var ugy = gridSize.y;
-            for (var y = (int) ugy - 1; y >= 0; y--)
+            for (var y = (int) gridSize.y - 1; y >= 0; y--)
             {
-                var ugz = gridSize.z;
-                for (var z = 0; z < ugz; z++)
+                for (var z = 0; z < gridSize.z; z++)
                 {
                     if (y > 0)
                     {
