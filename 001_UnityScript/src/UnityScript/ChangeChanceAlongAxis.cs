@@ -14,8 +14,8 @@ public class ChangeChanceAlongAxis : MonoBehaviour
     {
         if (lowerType != null && upperType != null)
         {
-            var lowerObject = ((Universe) GetComponent(typeof(Universe))).GetObjectType(lowerType);
-            var upperObject = ((Universe) GetComponent(typeof(Universe))).GetObjectType(upperType);
+            var lowerObject = GetComponent<Universe>().GetObjectType(lowerType);
+            var upperObject = GetComponent<Universe>().GetObjectType(upperType);
             if (lowerObject == null || upperObject == null)
                 return;
             if (axis == Axis.X)
@@ -67,9 +67,6 @@ public class ChangeChanceAlongAxis : MonoBehaviour
                     lowerObject.chance = 1 - upperObject.chance;
                 }
         }
-    }
-    
-    public ChangeChanceAlongAxis() {
     }
     
 }

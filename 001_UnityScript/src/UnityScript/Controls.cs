@@ -45,7 +45,7 @@ public class Controls : MonoBehaviour
                     if (playerMovement && canReset)
                     {
                         canReset = false;
-                        StartCoroutine_Auto(resetMovementControls());
+                        StartCoroutine(resetMovementControls());
                     }
                     if (!playerMovement)
                     {
@@ -62,7 +62,7 @@ public class Controls : MonoBehaviour
                         if (canPickDirection)
                         {
                             canPickDirection = false;
-                            StartCoroutine_Auto(randomDirection());
+                            StartCoroutine(randomDirection());
                         }
                     }
                 }
@@ -81,7 +81,7 @@ public class Controls : MonoBehaviour
             if (canPickDirection)
             {
                 canPickDirection = false;
-                StartCoroutine_Auto(randomDirection());
+                StartCoroutine(randomDirection());
             }
         }
     }

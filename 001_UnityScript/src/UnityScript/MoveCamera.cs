@@ -10,7 +10,4 @@ public class MoveCamera : MonoBehaviour
         transform.position = new Vector3(transform.position.x, transform.position.y, (transform.position.z) + (3 * Time.deltaTime));
     }
     
-    public MoveCamera() {
-    }
-    
 }

@@ -8,7 +8,4 @@ public class ObjectType
     public Transform transform;
     public float chance;
     
-    public ObjectType() {
-    }
-    
 }

@@ -9,8 +9,8 @@ public class tz_controlTick : MonoBehaviour
     public virtual void  Start ()
     {
         controlLinkGO = GameObject.Find("CamHolder");
-        ((Controls) controlLinkGO.GetComponent(typeof(Controls))).enabled = true;
-        ((Controls) controlLinkGO.GetComponent(typeof(Controls))).randomOnly = true;
+        controlLinkGO.GetComponent<Controls>().enabled = true;
+        controlLinkGO.GetComponent<Controls>().randomOnly = true;
     }
     
 }
