@@ -532,11 +532,11 @@ public class tz_pustule : MonoBehaviour
 
     private void addCollider()
     {
-        CircleCollider2D myCollider = transform.gameObject.AddComponent<CircleCollider2D>() as CircleCollider2D;
+        CircleCollider2D myCollider = transform.gameObject.AddComponent<CircleCollider2D>();
         myCollider.isTrigger = true;
         myCollider.radius = .14f;
 
-        Rigidbody2D rigidbody2D = transform.gameObject.AddComponent<Rigidbody2D>() as Rigidbody2D;
+        Rigidbody2D rigidbody2D = transform.gameObject.AddComponent<Rigidbody2D>();
         rigidbody2D.isKinematic = true;
         rigidbody2D.freezeRotation = true;
     }

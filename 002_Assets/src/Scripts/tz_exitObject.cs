@@ -172,8 +172,8 @@ public class tz_exitObject : MonoBehaviour {
 							RectTransform LCDtransform = LCD.GetComponent<RectTransform>();
 							LCDtransform.anchoredPosition = new Vector3(0,0);
 
-							int call = PlayerPrefs.GetInt("Levels Lasted") + 1;
-							PlayerPrefs.SetInt("Levels Lasted", call);
+							int levelsLasted = PlayerPrefs.GetInt("Levels Lasted") + 1;
+							PlayerPrefs.SetInt("Levels Lasted", levelsLasted);
 
 							Text LCDLT = LCD.transform.GetChild(1).transform.gameObject.GetComponent<Text>();
 							int playerOldScore = PlayerPrefs.GetInt("Player Score");

@@ -933,10 +933,10 @@ public class tz_playerController2D : MonoBehaviour {
 			string wallCheck = recieved.transform.name;
 			
 			int specialOffset = 7;
-			string theInt = wallCheck.Substring(specialOffset, 3);
-			if(theInt == "new")
+			string wallSuffix = wallCheck.Substring(specialOffset, 3);
+			if(wallSuffix == "new")
 			{
-				recieved.transform.name = wallCheck.Substring(0, 7) + "old";
+				recieved.transform.name = wallCheck.Substring(0, specialOffset) + "old";
 				totalWallsTouched ++;
 				wallTouchCounter ++;
 

@@ -405,7 +405,7 @@ public class tz_playerPowerups : MonoBehaviour {
         other.layer = LayerMask.NameToLayer("Default");
 
         if (other.tag == "Skull") {
-            SpriteRenderer sr = other.transform.GetChild(0).transform.GetComponent<SpriteRenderer>() as SpriteRenderer;
+            SpriteRenderer sr = other.transform.GetChild(0).transform.GetComponent<SpriteRenderer>();
             sr.color = blueGlowColor;
 
             tz_skullAI snowSkull = other.transform.GetComponent<tz_skullAI>();
@@ -417,7 +417,7 @@ public class tz_playerPowerups : MonoBehaviour {
             }
         }
         if (other.tag == "Pustule") {
-            SpriteRenderer sr = other.transform.GetChild(0).transform.GetComponent<SpriteRenderer>() as SpriteRenderer;
+            SpriteRenderer sr = other.transform.GetChild(0).transform.GetComponent<SpriteRenderer>();
             sr.color = blueGlowColor;
 
             if (other.transform.childCount < 2) {
@@ -469,7 +469,7 @@ public class tz_playerPowerups : MonoBehaviour {
                 snowSkull.shootfrozenSkull();
             }
             if (other.tag == "Pustule") {
-                SpriteRenderer sr = other.transform.GetChild(0).transform.GetComponent<SpriteRenderer>() as SpriteRenderer;
+                SpriteRenderer sr = other.transform.GetChild(0).transform.GetComponent<SpriteRenderer>();
                 sr.color = blueGlowColorFADED;
 
                 if (other.transform.childCount > 1) {
